@@ -1,0 +1,80 @@
+using System;
+using System.Drawing;
+using System.IO;
+
+class Program
+{
+    static void Main()
+    {
+        string iconPath = @"C:\Users\sampleuser\Downloads\llamabin-clean\logo.ico";
+        
+        if (!File.Exists(iconPath))
+        {
+            Console.WriteLine("Error: File " + iconPath + " does not exist.");
+            return;
+        }
+        
+        try
+        {
+            using (Icon icon = new Icon(iconPath))
+            {
+                Console.WriteLine("Default icon size: " + icon.Width + "x" + icon.Height + " pixels");
+                
+                // Get all sizes
+                Icon[] allIcons = IconUtil.Split(icon);
+                Console.WriteLine("Number of images in icon: " + allIcons.Length);
+                
+                foreach (Icon iconSize in allIcons)
+                {
+                    Console.WriteLine("  Size: " + iconSize.Width + "x" + iconSize.Height + " pixels");
+                    iconSize.Dispose();
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine("Error: " + ex.Message);
+        }
+    }
+}
+
+// Utility to list all icon sizes
+public static class IconUtil
+{
+    public static Icon[] Split(Icon icon)
+    {
+        try
+        {
+            var iconDataField = typeof(Icon).GetField("iconData", 
+                System.Reflection.BindingFlags.NonPublic | 
+                System.Reflection.BindingFlags.Instance);
+            
+            if (iconDataField == null)
+                return new Icon[] { icon };
+
+            object iconData = iconDataField.GetValue(icon);
+            var entriesProperty = iconData.GetType().GetProperty("Entries");
+            
+            if (entriesProperty == null)
+                return new Icon[] { icon };
+
+            Array entries = (Array)entriesProperty.GetValue(iconData);
+            Icon[] icons = new Icon[entries.Length];
+            
+            for (int i = 0; i < entries.Length; i++)
+            {
+                var entry = entries.GetValue(i);
+                var bitmapProperty = entry.GetType().GetProperty("Bitmap");
+                
+                var bitmap = (Bitmap)bitmapProperty.GetValue(entry);
+                icons[i] = Icon.FromHandle(bitmap.GetHicon());
+            }
+            
+            return icons;
+        }
+        catch
+        {
+            return new Icon[] { icon };
+        }
+    }
+}
