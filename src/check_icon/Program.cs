@@ -4,9 +4,9 @@ using System.IO;
 
 class Program
 {
-    static void Main()
+    static void Main(string[] args)
     {
-        string iconPath = @"C:\Users\sampleuser\Downloads\llamabin-clean\logo.ico";
+        string iconPath = args.Length > 0 ? args[0] : @"C:\Users\sampleuser\Downloads\llamabin-clean\logo.ico";
         
         if (!File.Exists(iconPath))
         {
@@ -45,7 +45,7 @@ public static class IconUtil
     {
         try
         {
-            var iconDataField = typeof(Icon).GetField("iconData", 
+            var iconDataField = typeof(Icon).GetField("iconDir", 
                 System.Reflection.BindingFlags.NonPublic | 
                 System.Reflection.BindingFlags.Instance);
             
@@ -53,7 +53,9 @@ public static class IconUtil
                 return new Icon[] { icon };
 
             object iconData = iconDataField.GetValue(icon);
-            var entriesProperty = iconData.GetType().GetProperty("Entries");
+            var entriesProperty = iconData.GetType().GetField("idEntries",
+                System.Reflection.BindingFlags.NonPublic |
+                System.Reflection.BindingFlags.Instance);
             
             if (entriesProperty == null)
                 return new Icon[] { icon };
@@ -64,10 +66,14 @@ public static class IconUtil
             for (int i = 0; i < entries.Length; i++)
             {
                 var entry = entries.GetValue(i);
-                var bitmapProperty = entry.GetType().GetProperty("Bitmap");
+                var widthField = entry.GetType().GetField("width",
+                    System.Reflection.BindingFlags.NonPublic |
+                    System.Reflection.BindingFlags.Instance);
+                var heightField = entry.GetType().GetField("height",
+                    System.Reflection.BindingFlags.NonPublic |
+                    System.Reflection.BindingFlags.Instance);
                 
-                var bitmap = (Bitmap)bitmapProperty.GetValue(entry);
-                icons[i] = Icon.FromHandle(bitmap.GetHicon());
+                icons[i] = new Icon(icon, (byte)widthField.GetValue(entry), (byte)heightField.GetValue(entry));
             }
             
             return icons;
