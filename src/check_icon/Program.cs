@@ -53,14 +53,14 @@ public static class IconUtil
                 return new Icon[] { icon };
 
             object iconData = iconDataField.GetValue(icon);
-            var entriesProperty = iconData.GetType().GetField("idEntries",
+            var entriesField = iconData.GetType().GetField("idEntries",
                 System.Reflection.BindingFlags.NonPublic |
                 System.Reflection.BindingFlags.Instance);
             
-            if (entriesProperty == null)
+            if (entriesField == null)
                 return new Icon[] { icon };
 
-            Array entries = (Array)entriesProperty.GetValue(iconData);
+            Array entries = (Array)entriesField.GetValue(iconData);
             Icon[] icons = new Icon[entries.Length];
             
             for (int i = 0; i < entries.Length; i++)
